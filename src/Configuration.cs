@@ -566,8 +566,8 @@ namespace SolbeFen
                 }
                 else
                 {
-                    File.Global_Config = File.Global_Config & ~0x100000u;
                     File.Bmp_Fill_X = Convert.ToInt16(value);
+                    File.Global_Config = File.Global_Config & ~0x100000u;
                 }
             }
         }
@@ -600,8 +600,8 @@ namespace SolbeFen
                 }
                 else
                 {
-                    File.Global_Config = File.Global_Config & ~0x200000u;
                     File.Bmp_Fill_Y = Convert.ToInt16(value);
+                    File.Global_Config = File.Global_Config & ~0x200000u;
                 }
             }
         }
