@@ -11,12 +11,14 @@ namespace SolbeFen
     public class IO_Config : ICloneable
     {
         /// <summary>
-        /// MemberwiseClone makes a shallow copy, so the clone shares the same Dummy1 array with the
-        /// source. Changing bytes in one instance's array shows up in the other.
+        /// MemberwiseClone makes a shallow copy, so Dummy1 is copied on its own and the clone does
+        /// not share that array with the source. Changing bytes in one leaves the other as it was.
         /// </summary>
         public IO_Config Clone()
         {
-            return (IO_Config)this.MemberwiseClone();
+            var clone = (IO_Config)this.MemberwiseClone();
+            clone.Dummy1 = (byte[])Dummy1.Clone();
+            return clone;
         }
 
         object ICloneable.Clone()
