@@ -52,7 +52,7 @@ namespace SolbeFen.Tests
                 configuration.Set(file);
                 file.Write(new byte[208]);
             }
-            return System.IO.File.ReadAllBytes(fileName);
+            return File.ReadAllBytes(fileName);
         }
 
         [Fact]

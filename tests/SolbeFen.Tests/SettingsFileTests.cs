@@ -38,7 +38,7 @@ namespace SolbeFen.Tests
             configuration.File.UMin_Soll = 9;
             configuration.File.Dummy1 = new byte[] { 1, 2 };
             string fileName = Path.Combine(_folder, "settings.xml");
-            System.IO.File.WriteAllText(fileName,
+            File.WriteAllText(fileName,
                 "<PC_ConfigFile><K-PHI>-7</K-PHI><Delay_BC>3</Delay_BC><BIT_X>0.5</BIT_X></PC_ConfigFile>");
 
             configuration.Load(fileName);
@@ -57,7 +57,7 @@ namespace SolbeFen.Tests
             configuration.File.UMin_Soll = 9;
             var before = configuration.File;
             string fileName = Path.Combine(_folder, "settings.xml");
-            System.IO.File.WriteAllText(fileName, "<PC_ConfigFile><UMin_Soll>-1</UMin_Soll></PC_ConfigFile>");
+            File.WriteAllText(fileName, "<PC_ConfigFile><UMin_Soll>-1</UMin_Soll></PC_ConfigFile>");
 
             Assert.Throws<InvalidOperationException>(() => configuration.Load(fileName));
 
