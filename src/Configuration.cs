@@ -9,8 +9,8 @@ namespace SolbeFen
 {
     /// <summary>
     /// Wraps ConfigFileModel and maps its raw register words to strings in physical units. Those
-    /// strings are formatted with the invariant culture. Most setters parse numbers with the
-    /// current culture, though, so a comma decimal separator is read differently.
+    /// strings are formatted with the invariant culture, and the setters parse them with it too.
+    /// Velocity and VelocityRpm format and parse with the current culture.
     /// </summary>
     public class Configuration
     {
@@ -186,10 +186,9 @@ namespace SolbeFen
             }
             set
             {
-                // 8388608 is 32768 × 256, which is the centre in raw units. There is no clamp, and
-                // the parse uses the current culture, not _culture. A value outside the Int32
-                // range makes the cast result undefined.
-                File.Pos_Start_X = (Int32)Math.Round(Convert.ToDouble(value)/ MicrometersPerBitX *1000 * 256 + 8388608);
+                // 8388608 is 32768 × 256, which is the centre in raw units. There is no clamp. A
+                // value outside the Int32 range makes the cast result undefined.
+                File.Pos_Start_X = (Int32)Math.Round(Convert.ToDouble(value, _culture)/ MicrometersPerBitX *1000 * 256 + 8388608);
             }
         }
         public string ObjectPositionY
@@ -200,7 +199,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Pos_Start_Y = (Int32)Math.Round(Convert.ToDouble(value) / MicrometersPerBitY * 1000 * 256 + 8388608);
+                File.Pos_Start_Y = (Int32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitY * 1000 * 256 + 8388608);
             }
         }
 
@@ -212,8 +211,8 @@ namespace SolbeFen
             }
             set
             {
-                // Uses the current culture and no clamp, unlike the Scanfield Z setters.
-                double val = Convert.ToDouble(value) * 1000 / MicrometersPerBitZ;
+                // No clamp, unlike the Scanfield Z setters.
+                double val = Convert.ToDouble(value, _culture) * 1000 / MicrometersPerBitZ;
 
                 File.Pos_Start_Z = (Int32)Math.Round((double)val * 256);
             }
@@ -236,7 +235,7 @@ namespace SolbeFen
             }
             set
             {
-                var val = Convert.ToDouble(value) / MicrometersPerBitZ * 1000 * 256;
+                var val = Convert.ToDouble(value, _culture) / MicrometersPerBitZ * 1000 * 256;
                 File.Pos_Offset_Z = (UInt32)Math.Round(val); ;
             }
         }
@@ -249,7 +248,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Pos_Offset_Y = (UInt32)Math.Round(Convert.ToDouble(value) / MicrometersPerBitY * 1000 * 256);
+                File.Pos_Offset_Y = (UInt32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitY * 1000 * 256);
             }
         }
         public string ObjectSizeX
@@ -260,7 +259,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Pos_Offset_X = (UInt32)Math.Round(Convert.ToDouble(value) / MicrometersPerBitX * 1000 * 256);
+                File.Pos_Offset_X = (UInt32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitX * 1000 * 256);
             }
         }
 
@@ -272,7 +271,7 @@ namespace SolbeFen
             }
             set
             {
-                double val = Convert.ToDouble(value) / MicrometersPerBitY * 1000 * 256;
+                double val = Convert.ToDouble(value, _culture) / MicrometersPerBitY * 1000 * 256;
 
                 File.Data_Offset_Y =(UInt32)Math.Round(val);
                 // The same setter also rescales Skalierung_Y, which is the pixel count per data
@@ -350,7 +349,7 @@ namespace SolbeFen
             }
             set
             {
-                double val = Convert.ToDouble(value) / MicrometersPerBitX * 1000 * 256;
+                double val = Convert.ToDouble(value, _culture) / MicrometersPerBitX * 1000 * 256;
 
                 File.Data_Offset_X = (UInt32)Math.Round(val);
                 // The X scale is based on the line count, not the pixel count. A size of 0 makes
@@ -367,7 +366,7 @@ namespace SolbeFen
             }
             set
             {
-                var val = Convert.ToDouble(value) / MicrometersPerBitZ * 1000 * 256;
+                var val = Convert.ToDouble(value, _culture) / MicrometersPerBitZ * 1000 * 256;
                 File.Data_Offset_Z = (UInt32)Math.Round(val);
             }
         }
@@ -379,7 +378,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Data_Start_X = (Int32)Math.Round(Convert.ToDouble(value) / MicrometersPerBitX * 1000 * 256);
+                File.Data_Start_X = (Int32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitX * 1000 * 256);
             }
         }
 
@@ -398,11 +397,10 @@ namespace SolbeFen
         public void Load(string fileName)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(ConfigFileModel));
-            TextReader reader = new StreamReader(fileName);
+            using TextReader reader = new StreamReader(fileName);
             // A null deserialization result falls back to default settings. If deserialization
-            // throws, the reader stays open, and File keeps its previous value.
+            // throws, the reader is still closed, and File keeps its previous value.
             File = (ConfigFileModel?)serializer.Deserialize(reader) ?? new ConfigFileModel();
-            reader.Close();            
         }
 
         public string DataPositionY
@@ -415,7 +413,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Data_Start_Y = (Int32)Math.Round(Convert.ToDouble(value) / MicrometersPerBitY * 1000 * 256);
+                File.Data_Start_Y = (Int32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitY * 1000 * 256);
             }
         }
         public string DataPositionZ
@@ -426,7 +424,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Data_Start_Z = (Int32)Math.Round(Convert.ToDouble(value) / MicrometersPerBitZ * 1000 * 256);
+                File.Data_Start_Z = (Int32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitZ * 1000 * 256);
             }
         }
         /// <summary>
@@ -518,7 +516,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Galvo_Inc = (Int32)Math.Round(Convert.ToDouble(value) / MicrometersPerBitX * 256);
+                File.Galvo_Inc = (Int32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitX * 256);
             }
         }
 
@@ -530,7 +528,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Scan_Random = (Int32)Math.Round(Convert.ToDouble(value) / MicrometersPerBitX * 256);
+                File.Scan_Random = (Int32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitX * 256);
             }
         }
         public string CopyX
@@ -614,7 +612,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Space_X = (Int32)Math.Round(Convert.ToDouble(value) / MicrometersPerBitX * 1000 * 256);
+                File.Space_X = (Int32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitX * 1000 * 256);
             }
         }
 
@@ -626,7 +624,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Space_Y = (Int32)Math.Round(Convert.ToDouble(value) / MicrometersPerBitY * 1000 * 256);
+                File.Space_Y = (Int32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitY * 1000 * 256);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xunit;
 
 namespace SolbeFen.Tests
@@ -46,6 +47,31 @@ namespace SolbeFen.Tests
 
             Assert.Equal(bits, SetAndReadRegister(configuration, property, text, register));
             Assert.Equal(text, typeof(Configuration).GetProperty(property)!.GetValue(configuration));
+        }
+
+        [Fact]
+        public void Geometry_TakesBackShownTextUnderCommaDecimalCulture()
+        {
+            var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            var previous = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                foreach (var property in new[] { "ObjectPositionX", "ObjectPositionY", "ObjectPositionZ", "ObjectSizeX", "ObjectSizeY", "ObjectSizeZ",
+                    "DataPositionX", "DataPositionY", "DataPositionZ", "DataSizeX", "DataSizeY", "DataSizeZ", "SpaceX", "SpaceY", "Hatch", "Subhatch" })
+                {
+                    var configuration = Scaled();
+                    typeof(Configuration).GetProperty(property)!.SetValue(configuration, "1.25");
+
+                    Assert.Equal("1.25", typeof(Configuration).GetProperty(property)!.GetValue(configuration));
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = previous;
+            }
         }
 
         [Fact]
