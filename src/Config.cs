@@ -326,7 +326,7 @@ namespace SolbeFen
             // Filtering compares enum values numerically. A message is written only when its level
             // is at or below the configured level, so Error (1) passes at Warning (2), but
             // Everything (4) needs LogginglLevel Everything.
-            if ((int)LogginglLevel >= (int)logLevel)
+            if (LogginglLevel >= logLevel)
             {
                 try
                 {

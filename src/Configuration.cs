@@ -64,7 +64,7 @@ namespace SolbeFen
                 if (val < 0)
                     val = 0;
 
-                File.V_Aperture = (uint)Math.Round((double)val * 256);
+                File.V_Aperture = (uint)Math.Round(val * 256);
             }
         }
         public string ScanfieldEndY
@@ -83,7 +83,7 @@ namespace SolbeFen
                 if (val < 0)
                     val = 0;
 
-                File.H_Aperture = (uint)Math.Round((double)val * 256);
+                File.H_Aperture = (uint)Math.Round(val * 256);
             }
         }
 
@@ -103,7 +103,7 @@ namespace SolbeFen
                 if (val < 0)
                     val = 0;
 
-                File.H_Offset = (uint)Math.Round((double)val * 256);
+                File.H_Offset = (uint)Math.Round(val * 256);
             }
         }
         public string ScanfieldEndZ
@@ -127,7 +127,7 @@ namespace SolbeFen
                 if (val < 0)
                     val = 0;
 
-                File.Scan_Offset_Z = (uint)Math.Round((double)val * 256);
+                File.Scan_Offset_Z = (uint)Math.Round(val * 256);
             }
         }
 
@@ -147,7 +147,7 @@ namespace SolbeFen
                 if (val < 0)
                     val = 0;
 
-                File.Scan_Start_Z = (uint)Math.Round((double)val * 256);
+                File.Scan_Start_Z = (uint)Math.Round(val * 256);
             }
         }
         public string ScanfieldStartX
@@ -166,7 +166,7 @@ namespace SolbeFen
                 if (val < 0)
                     val = 0;
 
-                File.V_Offset = (uint)Math.Round((double)val * 256);
+                File.V_Offset = (uint)Math.Round(val * 256);
             }
         }
 
@@ -315,7 +315,7 @@ namespace SolbeFen
         {
             get
             {
-                return (((uint)File.Global_Config & 0x10000) == 0x10000);
+                return ((File.Global_Config & 0x10000) == 0x10000);
             }
             set
             {
@@ -330,7 +330,7 @@ namespace SolbeFen
         {
             get
             {
-                return (((uint)File.Global_Config & 0x1) == 0x1);
+                return ((File.Global_Config & 0x1) == 0x1);
             }
             set
             {
@@ -431,13 +431,13 @@ namespace SolbeFen
         /// Galvo_Pos is centred on 8388608, which is 32768 × 256. Subtracting the centre before
         /// scaling gives a signed position.
         /// </summary>
-        public string ScannerPositionX => Convert.ToString((double)((File.Galvo_Pos - 8388608) * MicrometersPerBitX / 1000 / 256), _culture);
+        public string ScannerPositionX => Convert.ToString((File.Galvo_Pos - 8388608) * MicrometersPerBitX / 1000 / 256, _culture);
         /// <summary>
         /// Only the low 24 bits of Y_Pos count, and they are centred on 2^23. Because of the
         /// parenthesisation, the division by 256 happens before the multiplication by the Y scale.
         /// The result is the same except for floating-point rounding.
         /// </summary>
-        public string ScannerPositionY => Convert.ToString((double)(((Math.Pow(2, 23) * -1) + (File.Y_Pos & 0xFFFFFF)) / 256 *  MicrometersPerBitY / 1000), _culture);
+        public string ScannerPositionY => Convert.ToString(((Math.Pow(2, 23) * -1) + (File.Y_Pos & 0xFFFFFF)) / 256 *  MicrometersPerBitY / 1000, _culture);
 
         public string Velocity
         {
@@ -454,7 +454,7 @@ namespace SolbeFen
             set
             {
                 if ( Convert.ToDouble(value) > 0)
-                    File.UMin_Soll = (uint)Math.Round((double)524288 * MicrometersPerBitY * 1e-6 / 5e-9 / Convert.ToDouble(value));
+                    File.UMin_Soll = (uint)Math.Round(524288 * MicrometersPerBitY * 1e-6 / 5e-9 / Convert.ToDouble(value));
                 else
                     File.UMin_Soll = 0;
             }
@@ -468,7 +468,7 @@ namespace SolbeFen
                 // 6000 rpm. Velocity and VelocityRpm share the same register, so setting one
                 // changes the other.
                 if (File.UMin_Soll > 0)
-                    return Convert.ToString(Math.Round(12e9 / (double)File.UMin_Soll,2));
+                    return Convert.ToString(Math.Round(12e9 / File.UMin_Soll,2));
                 else
                     return "0";
             }
@@ -538,7 +538,7 @@ namespace SolbeFen
                 // Bit 0x100000 means endless copies in X. The sign of Bmp_Fill_X then gives the
                 // direction, and only ±1 is stored. When the bit is clear, Bmp_Fill_X is the copy
                 // count.
-                if ((File.Global_Config & (uint)0x100000) > 0)
+                if ((File.Global_Config & 0x100000) > 0)
                 {
                     if (File.Bmp_Fill_X > 0)
                         return "∞";
@@ -574,7 +574,7 @@ namespace SolbeFen
             get
             {
                 // Bit 0x200000 works the same way for Y as 0x100000 does for X.
-                if ((File.Global_Config & (uint)0x200000) > 0)
+                if ((File.Global_Config & 0x200000) > 0)
                 {
                     if (File.Bmp_Fill_Y > 0)
                         return "∞";
@@ -697,7 +697,7 @@ namespace SolbeFen
         {
             get
             {
-                return (((uint)File.Global_Config & 0x4) == 0x4);
+                return ((File.Global_Config & 0x4) == 0x4);
             }
             set
             {
@@ -748,7 +748,7 @@ namespace SolbeFen
         /// XcountsPerI is the time for one revolution in 5 ns ticks. A value of 0 yields infinity,
         /// not an exception.
         /// </summary>
-        public string RoundsPerMinute => Convert.ToString((double)1 / (File.XcountsPerI * 5e-9) * 60, _culture);
+        public string RoundsPerMinute => Convert.ToString(1 / (File.XcountsPerI * 5e-9) * 60, _culture);
 
         public string ScanSpeed
         {
@@ -824,7 +824,7 @@ namespace SolbeFen
         /// <summary>
         /// Eight lines per revolution, which is 8 times RoundsPerMinute divided by 60.
         /// </summary>
-        public string LineFrequency => Convert.ToString((double)1 / (File.XcountsPerI * 5e-9) * 8, _culture);
+        public string LineFrequency => Convert.ToString(1 / (File.XcountsPerI * 5e-9) * 8, _culture);
         /// <summary>
         /// The low 3 bits of the status word are a zero-based facet index, shown as 1 to 8.
         /// </summary>
@@ -841,7 +841,7 @@ namespace SolbeFen
         {
             get
             {
-                return (((uint)File.Global_Config & 0x40) == 0x40);
+                return ((File.Global_Config & 0x40) == 0x40);
             }
             set
             {
@@ -871,7 +871,7 @@ namespace SolbeFen
         {
             get
             {
-                return (((uint)File.Global_Config &  0x20) == 0x20);
+                return ((File.Global_Config &  0x20) == 0x20);
             }
             set
             {
@@ -936,7 +936,7 @@ namespace SolbeFen
 
                     // The value is stored in the upper 16 bits, and the lower 16 bits are kept.
                     // Values above 65535 overflow out of the uint.
-                    File.Bild_Modi = (uint)(val * (0xFFFF + 1) + (File.Bild_Modi & 0xFFFF));
+                    File.Bild_Modi = val * (0xFFFF + 1) + (File.Bild_Modi & 0xFFFF);
                 }
             }
         }
@@ -1027,7 +1027,7 @@ namespace SolbeFen
             }
             set
             {
-                File.Index_Shift = (UInt32)value;
+                File.Index_Shift = value;
             }
         }
 
@@ -1039,7 +1039,7 @@ namespace SolbeFen
             }
             set
             {
-                File.galvo_offset = (UInt32)value;
+                File.galvo_offset = value;
             }
         }
 
@@ -1051,7 +1051,7 @@ namespace SolbeFen
             }
             set
             {
-                File.gpio_neg = (UInt32)value;
+                File.gpio_neg = value;
             }
         }
 
@@ -1177,10 +1177,10 @@ namespace SolbeFen
             File.ack_hysterese = reader.ReadUInt32();
             // BIT_X, BIT_Y and BIT_Z are fixed-point values with 24 fractional bits. For example,
             // a raw 0x01000000 gives 1.0 micrometre per bit, and 0x00800000 gives 0.5.
-            File.BIT_X = (double)reader.ReadUInt32() / Math.Pow(2.0, 24);
-            File.BIT_Y = (double)reader.ReadUInt32() / Math.Pow(2.0, 24);
+            File.BIT_X = reader.ReadUInt32() / Math.Pow(2.0, 24);
+            File.BIT_Y = reader.ReadUInt32() / Math.Pow(2.0, 24);
 
-            File.BIT_Z = (double)reader.ReadUInt32() / Math.Pow(2.0, 24);
+            File.BIT_Z = reader.ReadUInt32() / Math.Pow(2.0, 24);
             File.pi_motor = reader.ReadUInt32();
             File.A = reader.ReadUInt32();
 
