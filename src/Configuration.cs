@@ -48,7 +48,7 @@ namespace SolbeFen
                 // 32768 to be the centre. For example, raw 0x00800000 is 32768.0, which reads as 0
                 // mm. Raw 0x00810000 is 32769, which gives 1 bit times MicrometersPerBitX divided
                 // by 1000 mm.
-                return Convert.ToString(Math.Round((((double)File.V_Aperture / 256) - 32768) * MicrometersPerBitX / 1000, 2), _culture); ;
+                return Convert.ToString(Math.Round((((double)File.V_Aperture / 256) - 32768) * MicrometersPerBitX / 1000, 2), _culture);
             }
             set
             {
@@ -182,7 +182,7 @@ namespace SolbeFen
         {
             get
             {
-                return Convert.ToString(Math.Round((((double)File.Pos_Start_X / 256) - 32768) * MicrometersPerBitX / 1000, 3), _culture); ;
+                return Convert.ToString(Math.Round((((double)File.Pos_Start_X / 256) - 32768) * MicrometersPerBitX / 1000, 3), _culture);
             }
             set
             {
@@ -195,7 +195,7 @@ namespace SolbeFen
         {
             get
             {
-                return Convert.ToString(Math.Round((((double)File.Pos_Start_Y / 256) - 32768) * MicrometersPerBitY / 1000, 3), _culture); ;
+                return Convert.ToString(Math.Round((((double)File.Pos_Start_Y / 256) - 32768) * MicrometersPerBitY / 1000, 3), _culture);
             }
             set
             {
@@ -207,14 +207,12 @@ namespace SolbeFen
         {
             get
             {
-                return Convert.ToString(Math.Round((double)File.Pos_Start_Z / 256 * MicrometersPerBitZ / 1000, 3), _culture); ;
+                return Convert.ToString(Math.Round((double)File.Pos_Start_Z / 256 * MicrometersPerBitZ / 1000, 3), _culture);
             }
             set
             {
                 // No clamp, unlike the Scanfield Z setters.
-                double val = Convert.ToDouble(value, _culture) * 1000 / MicrometersPerBitZ;
-
-                File.Pos_Start_Z = (Int32)Math.Round((double)val * 256);
+                File.Pos_Start_Z = (Int32)Math.Round(Convert.ToDouble(value, _culture) * 1000 / MicrometersPerBitZ * 256);
             }
         }
 
@@ -235,8 +233,7 @@ namespace SolbeFen
             }
             set
             {
-                var val = Convert.ToDouble(value, _culture) / MicrometersPerBitZ * 1000 * 256;
-                File.Pos_Offset_Z = (UInt32)Math.Round(val); ;
+                File.Pos_Offset_Z = (UInt32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitZ * 1000 * 256);
             }
         }
 
@@ -267,7 +264,7 @@ namespace SolbeFen
         {
             get
             {
-                return Convert.ToString(Math.Round((double)File.Data_Offset_Y / 256 * MicrometersPerBitY / 1000, 3), _culture); ;
+                return Convert.ToString(Math.Round((double)File.Data_Offset_Y / 256 * MicrometersPerBitY / 1000, 3), _culture);
             }
             set
             {
@@ -366,8 +363,7 @@ namespace SolbeFen
             }
             set
             {
-                var val = Convert.ToDouble(value, _culture) / MicrometersPerBitZ * 1000 * 256;
-                File.Data_Offset_Z = (UInt32)Math.Round(val);
+                File.Data_Offset_Z = (UInt32)Math.Round(Convert.ToDouble(value, _culture) / MicrometersPerBitZ * 1000 * 256);
             }
         }
         public string DataPositionX
@@ -407,9 +403,8 @@ namespace SolbeFen
         {
             get
             {
-                // The "- 0" marks that data positions have no centre offset, unlike the object and
-                // scanfield positions.
-                return Convert.ToString(Math.Round((((double)File.Data_Start_Y / 256) - 0) * MicrometersPerBitY / 1000, 3), _culture);
+                // Data positions have no centre offset, unlike the object and scanfield positions.
+                return Convert.ToString(Math.Round((double)File.Data_Start_Y / 256 * MicrometersPerBitY / 1000, 3), _culture);
             }
             set
             {
@@ -420,7 +415,7 @@ namespace SolbeFen
         {
             get
             {
-                return Convert.ToString(Math.Round((((double)File.Data_Start_Z / 256) - 0) * MicrometersPerBitZ / 1000, 3), _culture);
+                return Convert.ToString(Math.Round((double)File.Data_Start_Z / 256 * MicrometersPerBitZ / 1000, 3), _culture);
             }
             set
             {
@@ -608,7 +603,7 @@ namespace SolbeFen
         {
             get
             {
-                return Convert.ToString(Math.Round((double)File.Space_X / 256 * MicrometersPerBitX / 1000, 2), _culture); ;
+                return Convert.ToString(Math.Round((double)File.Space_X / 256 * MicrometersPerBitX / 1000, 2), _culture);
             }
             set
             {
@@ -1010,8 +1005,7 @@ namespace SolbeFen
             get
             {
                 // Only the low byte of Facetten counts as the facet enable mask.
-                var bytes = BitConverter.GetBytes(File.Facetten);
-                return bytes[0];
+                return BitConverter.GetBytes(File.Facetten)[0];
             }
             set
             {
